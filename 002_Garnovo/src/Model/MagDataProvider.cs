@@ -1,0 +1,91 @@
+using System.Linq;
+using AldeNia;
+
+namespace Garnovo.Model
+{
+    /// <summary>
+    /// Reads display data for the object selected in MagParameters and writes shipment history.
+    /// </summary>
+    internal class MagDataProvider
+    {
+        private readonly GarnovoContext _context;
+
+        public MagDataProvider(GarnovoContext context)
+        {
+            _context = context;
+        }
+
+        public string GetUserName()
+        {
+            // Null when no user row matches MagParameters.Instance.UserId.
+            string userName = _context.UZYTKOWNIK
+                                      .Where(user => user.ID_UZYTKOWNIKA == MagParameters.Instance.UserId)
+                                      .Select(user => user.IDENTYFIKATOR)
+                                      .FirstOrDefault();
+
+            return userName;
+        }
+
+        public string GetDocumentNumber()
+        {
+            // Each document type reads NUMER from its own table by ObjectId; a missing row yields
+            // null, not an exception.
+            switch (MagParameters.Instance.DocumentType)
+            {
+                case MagDocumentType.Invoice:
+                    {
+                        string documentNumber = _context.DOKUMENT_HANDLOWY
+                                                        .Where(document => document.ID_DOKUMENTU_HANDLOWEGO == MagParameters.Instance.ObjectId)
+                                                        .Select(document => document.NUMER)
+                                                        .FirstOrDefault();
+                        return documentNumber;
+                    }
+                case MagDocumentType.Order:
+                    {
+                        string documentNumber = _context.ZAMOWIENIE
+                                                        .Where(document => document.ID_ZAMOWIENIA == MagParameters.Instance.ObjectId)
+                                                        .Select(document => document.NUMER)
+                                                        .FirstOrDefault();
+                        return documentNumber;
+                    }
+                case MagDocumentType.WarehouseDocument:
+                    {
+                        string documentNumber = _context.DOKUMENT_MAGAZYNOWY
+                                                        .Where(document => document.ID_DOK_MAGAZYNOWEGO == MagParameters.Instance.ObjectId)
+                                                        .Select(document => document.NUMER)
+                                                        .FirstOrDefault();
+                        return documentNumber;
+                    }
+                // A contractor, or any other type, has no document number, so this fixed label is
+                // shown instead.
+                default:
+                    return "Kontrahent";
+            }
+        }
+
+        public string GetContractorName()
+        {
+            // Only a contractor selection has a name; for documents the result is an empty string,
+            // never null.
+            if (MagParameters.Instance.DocumentType == MagDocumentType.Contractor)
+            {
+                string contractorName = _context.KONTRAHENT
+                                                .Where(contractor => contractor.ID_KONTRAHENTA == MagParameters.Instance.ObjectId)
+                                                .Select(contractor => contractor.NAZWA)
+                                                .FirstOrDefault();
+                return contractorName;
+            }
+
+            return string.Empty;
+        }
+
+        public void SaveOrdersToDatabase(GarnovoOrdersInfo order)
+        {
+
+            // SaveChanges runs on every call, so each shipment is committed on its own, separately
+            // from the rest of the batch.
+            _context.GarnovoOrdersInfo.Add(order);
+            _context.SaveChanges();
+        }
+    }
+}

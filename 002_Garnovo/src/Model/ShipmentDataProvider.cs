@@ -1,0 +1,103 @@
+using Garnovo.Model.Exceptions;
+using GarnovoCommon.CommunicationWithServer;
+using GarnovoCommon.Model.Exceptions;
+using GarnovoCommon.Properties;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Specialized;
+using System.Text;
+
+namespace Garnovo.Model
+{
+    /// <summary>
+    /// Posts one request to the shipment service and reads the waybill number from its JSON reply.
+    /// </summary>
+    class ShipmentDataProvider
+    {
+        private string _waybillNumber;
+
+        /// <summary>
+        /// Any failure, whether network, parse or service error, is rethrown as
+        /// ShipmentDataProviderException with the cause kept inside.
+        /// </summary>
+        public string GenerateWaybillNumber(string data)
+        {
+            try
+            {
+                string jsonResponse = GetJsonReponseFromShipmentService(data);
+                _waybillNumber = GetWaybillNumberFromJsonResponse(jsonResponse);
+
+                return _waybillNumber;
+            }
+            catch (Exception exception)
+            {
+                throw new ShipmentDataProviderException("Serwis Garnovo zwrócił błąd:", exception);
+            }
+        }
+
+        private string GetJsonReponseFromShipmentService(string data)
+        {
+            using (var client = new System.Net.WebClient())
+            {
+                var requestParameters = new NameValueCollection();
+                // The whole payload goes in the single form field DATA.
+                requestParameters["DATA"] = data;
+
+                byte[] sendRequest;
+
+                // Test mode only when the resource is exactly "true"; the test endpoint is called
+                // without an Authorization header.
+                if (Resources.IsInTestMode == "true")
+                {
+                    sendRequest = client.UploadValues(Resources.GarnovoShipmentServiceTest, "POST", requestParameters);
+                }
+                else
+                {
+                    // Basic auth: base64 of "login:password" in ASCII, so non-ASCII characters
+                    // become '?'.
+                    string headerAuthorization = Convert.ToBase64String(Encoding.ASCII.GetBytes(
+                            Resources.Login + ":" + Resources.Password));
+
+                    client.Headers[System.Net.HttpRequestHeader.Authorization] = "Basic " + headerAuthorization;
+
+                    sendRequest = client.UploadValues(Resources.GarnovoShipmentService, "POST", requestParameters);
+                }
+
+                return Encoding.Default.GetString(sendRequest);
+            }
+        }
+
+        private string GetWaybillNumberFromJsonResponse(string jsonResponse)
+        {
+            JObject jsonObject;
+
+            try
+            {
+                // A reply that is not JSON is reported as the service being unavailable.
+                jsonObject = JObject.Parse(jsonResponse);
+            }
+            catch (Exception)
+            {
+                throw new Exception("Serwis Garnovo.pl jest w tej chwili niedostępny. Proszę spróbować później.");
+            } 
+                     
+            ThrowExceptionIfResponseHasErrors(jsonObject);
+            
+            // On success the number is expected under params.nrgk; if it is absent the error is
+            // wrapped by the caller.
+            return jsonObject["params"]["nrgk"].ToString();
+        }
+
+        private void ThrowExceptionIfResponseHasErrors(JObject jsonObject)
+        {
+            // status must be a boolean; false raises GarnovoServiceError with the service's error
+            // text.
+            if (!((bool)jsonObject["status"]))
+            {
+                var jsonObjectError = (string)jsonObject["error"];
+                throw new GarnovoServiceError(jsonObjectError);
+            }
+        }
+    }
+}

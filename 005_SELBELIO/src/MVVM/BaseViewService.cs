@@ -25,9 +25,16 @@ namespace SELBELIO.MVVM
 
     }
 
-    public enum CursorType { Default, Wait }
+    /// <summary>
+    /// Arrow and Normal are the names some callers use for the default cursor.
+    /// </summary>
+    public enum CursorType { Default, Wait, Arrow = Default, Normal = Default }
 
-    public enum DialogType { Information, Error, Question, Exclamation }
+    /// <summary>
+    /// Warning and Ok show as Exclamation and Information; OkCancel and Confirmation are questions,
+    /// so they offer Cancel and return the user's answer.
+    /// </summary>
+    public enum DialogType { Information, Error, Question, Exclamation, Warning = Exclamation, Ok = Information, OkCancel = Question, Confirmation = Question }
     /// <summary>
     /// Implements BaseViewService interface responisble for showing message window,
     /// setting cursor and closing window.

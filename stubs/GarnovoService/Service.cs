@@ -43,7 +43,7 @@ namespace GarnovoService
         {
             Prefix = prefix;
             _listener.Prefixes.Add(prefix);
-            string dataFile = Path.Combine(Path.GetDirectoryName(typeof(Service).Assembly.Location), "accounts.json");
+            string dataFile = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Service).Assembly.CodeBase).LocalPath), "accounts.json");
             _data = JObject.Parse(File.ReadAllText(dataFile));
         }
 

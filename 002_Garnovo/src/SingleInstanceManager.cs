@@ -1,4 +1,3 @@
-using copyHard.Util;
 using Microsoft.VisualBasic.ApplicationServices;
 using System;
 using System.Windows;

@@ -1,5 +1,4 @@
 using Garnovo.Model.Exceptions;
-using GarnovoCommon.CommunicationWithServer;
 using GarnovoCommon.Model.Exceptions;
 using GarnovoCommon.Properties;
 using Newtonsoft.Json;

@@ -5,7 +5,7 @@ namespace Garnovo.View
     public partial class Addons : UserControl
     {
         /// <summary>
-        /// The markup declares no content; the constructor only loads it.
+        /// The constructor only loads the markup; the list binds to the order's addons.
         /// </summary>
         public Addons()
         {

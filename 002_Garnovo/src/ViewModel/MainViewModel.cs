@@ -8,7 +8,6 @@ using GalaSoft.MvvmLight.Command;
 using Garnovo.Model;
 using AldeNia;
 using MvvmValidation;
-using Startup;
 using SELBELIO;
 using SELBELIO.MVVM;
 using GarnovoCommon.Model;
@@ -157,7 +156,7 @@ namespace Garnovo.ViewModel
                 PropertyChanged += MainViewModelPropertyChanged;
                 // When the host launches the add-on again, this window is brought back and a new
                 // order form opens.
-                SingleInstanceManager.StartupNextWfMagInstance += SingleInstanceManagerStartupNextInstance;
+                Startup.SingleInstanceManager.StartupNextWfMagInstance += SingleInstanceManagerStartupNextInstance;
             }
             catch (Exception exception)
             {

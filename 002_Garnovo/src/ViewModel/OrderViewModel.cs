@@ -28,7 +28,7 @@ namespace Garnovo.ViewModel
     {
         #region Private Fields
 
-        private const string _sendDatePropertyName = "SendDate";
+        private const string _sendDatePropertyName = "SentDate";
         private const string _commentsPropertyName = "Comments";
         private const string _parcelContentsPropertyName = "ParcelContents";
         private const string _selectedParcelContentPropertyName = "SelectedParcelContent";
@@ -348,7 +348,7 @@ namespace Garnovo.ViewModel
         }
 
         /// <summary>
-        /// Sets and gets the "SendDate" property.
+        /// Sets and gets the "SentDate" property.
         /// </summary>
         public System.DateTime SentDate
         {
@@ -359,7 +359,7 @@ namespace Garnovo.ViewModel
 
             set
             {
-                // Dates in the past are moved forward to the current time, so SendDate is never
+                // Dates in the past are moved forward to the current time, so SentDate is never
                 // earlier than the moment it was set.
                 _sendDate = value < System.DateTime.Now ? System.DateTime.Now : value;
                 RaisePropertyChanged(_sendDatePropertyName);

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Linq.Expressions;
 using System.Reflection;
 using GalaSoft.MvvmLight.Command;
-using GarnovoCommon.Enums;
 using GarnovoCommon.Model;
 using GarnovoCommon.Model.Exceptions;
 using GarnovoCommon.Properties;

@@ -11,7 +11,8 @@ using SELBELIO;
 namespace Tests.Helpers
 {
     /// <summary>
-    /// A set kept in a list, for the context below.
+    /// A set kept in a list; a query reads a copy of it, as a query reads the database, so rows
+    /// can be removed while a query's results are enumerated.
     /// </summary>
     public class InMemoryDbSet<T> : DbSet<T>, IQueryable<T> where T : class
     {
@@ -22,7 +23,7 @@ namespace Tests.Helpers
         public override T Remove(T entity) { _items.Remove(entity); return entity; }
 
         Type IQueryable.ElementType { get { return typeof(T); } }
-        Expression IQueryable.Expression { get { return _items.AsQueryable().Expression; } }
+        Expression IQueryable.Expression { get { return _items.ToList().AsQueryable().Expression; } }
         IQueryProvider IQueryable.Provider { get { return _items.AsQueryable().Provider; } }
         IEnumerator<T> IEnumerable<T>.GetEnumerator() { return _items.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return _items.GetEnumerator(); }

@@ -25,7 +25,8 @@ namespace Installer.Model
 
             foreach (var file in files)
             {
-                string[] filenameTable = file.Split(new char[] {'\\'});
+                // Mono joins the enumerated names with '/', even under a backslash folder path.
+                string[] filenameTable = file.Split(new char[] {'\\', '/'});
                 string filename = filenameTable.Last();
 
                 File.Copy(file, installPath + "\\" + filename,true);

@@ -8,6 +8,7 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using System.Xml.Linq;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace GarnovoService
@@ -73,24 +74,25 @@ namespace GarnovoService
         private void Answer(HttpListenerContext context)
         {
             string contentType = "application/json";
-            string body;
+            string body = null;
+            JObject json = null;
             try
             {
                 var form = ReadForm(context.Request);
                 switch (context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath)
                 {
-                    case "POST /client": body = Client(form).ToString(); break;
-                    case "POST /products": body = Products(form).ToString(); break;
-                    case "GET /addons": body = Addons(form).ToString(); break;
-                    case "POST /test/shipment": body = Shipment(form).ToString(); break;
+                    case "POST /client": json = Client(form); break;
+                    case "POST /products": json = Products(form); break;
+                    case "GET /addons": json = Addons(form); break;
+                    case "POST /test/shipment": json = Shipment(form); break;
                     case "POST /shipment":
                         if (!IsIntegrationAuthorised(context.Request.Headers["Authorization"]))
                         {
                             context.Response.StatusCode = 401;
-                            body = Refusal("Brak autoryzacji.").ToString();
+                            json = Refusal("Brak autoryzacji.");
                             break;
                         }
-                        body = Shipment(form).ToString();
+                        json = Shipment(form);
                         break;
                     case "GET /register":
                         contentType = "text/plain";
@@ -98,13 +100,19 @@ namespace GarnovoService
                         break;
                     default:
                         context.Response.StatusCode = 404;
-                        body = Refusal("Nieznany adres.").ToString();
+                        json = Refusal("Nieznany adres.");
                         break;
                 }
             }
             catch (Exception exception)
             {
-                body = Refusal("Błędne zapytanie: " + exception.Message).ToString();
+                json = Refusal("Błędne zapytanie: " + exception.Message);
+            }
+            if (json != null)
+            {
+                // Non-ASCII characters travel as \u escapes, so the answer reads the same in any
+                // text encoding.
+                body = JsonConvert.SerializeObject(json, new JsonSerializerSettings { StringEscapeHandling = StringEscapeHandling.EscapeNonAscii });
             }
             byte[] bytes = Encoding.UTF8.GetBytes(body);
             context.Response.ContentType = contentType + "; charset=utf-8";

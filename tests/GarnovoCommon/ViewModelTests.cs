@@ -70,7 +70,7 @@ namespace Tests.GarnovoCommon
             var provider = new CommonDataProvider(InMemoryGarnovoContext.WithConfig());
             var viewModel = new ParcelsViewModel(provider);
 
-            Assert.False(viewModel.Validator.ValidateAll().IsValid);
+            Assert.Equal(0.5m, viewModel.ParcelWeight);
 
             viewModel.SelectedParcel = viewModel.Parcels[1];
             Assert.Equal(5m, viewModel.ParcelWeight);

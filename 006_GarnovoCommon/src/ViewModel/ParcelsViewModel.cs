@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using AldeNia;
 using GarnovoCommon.Lists;
 using GarnovoCommon.Model;
@@ -8,8 +9,8 @@ using SELBELIO.MVVM;
 namespace GarnovoCommon.ViewModel
 {
     /// <summary>
-    /// Paczka: wybrana z predefiniowanych, jej waga, wymiary i liczba. Choosing a parcel fills
-    /// the sizes; an edited size is written into the chosen parcel, so the configuration's
+    /// Paczka: wybrana z predefiniowanych, jej waga, wymiary i liczba. The first parcel is chosen
+    /// at the start; choosing a parcel fills the sizes; an edited size is written into the chosen parcel, so the configuration's
     /// SaveData keeps it.
     /// </summary>
     public class ParcelsViewModel : BaseValidatableViewModel
@@ -32,6 +33,7 @@ namespace GarnovoCommon.ViewModel
             Parcels = commonDataProvider.PredefinedParcels;
             ParcelNumbers = PredefinedLists.GetParcelNumbers();
             ConfigureValidationRules();
+            SelectedParcel = Parcels.FirstOrDefault();
         }
 
         private void ConfigureValidationRules()

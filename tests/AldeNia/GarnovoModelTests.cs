@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using AldeNia;
-using SELBELIO;
 using Xunit;
 
 namespace Tests.AldeNia
@@ -11,10 +10,12 @@ namespace Tests.AldeNia
     /// </summary>
     public class GarnovoModelTests
     {
+        /// <summary>
+        /// The context as Garnovo builds it, from MagParameters' entity connection string.
+        /// </summary>
         private static GarnovoContext CreateContext()
         {
-            var command = new MagCommand(new[] { "Garnovo.exe", "srv,MAGDB,sa,secret" });
-            return new GarnovoContext(command.GetEntityModelConnectionString("GarnovoModel"));
+            return global::Garnovo.Factory.GarnovoContext;
         }
 
         [Fact]

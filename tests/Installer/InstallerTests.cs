@@ -127,14 +127,14 @@ namespace Tests.Installer
         [Fact]
         public void MagParametersConnectWithTheFieldsTheViewModelSets()
         {
-            MagParameters.Instance.Server = @"KOMPUTER\INSERTGT";
+            MagParameters.Instance.Server = @"KOMPUTER\SQLEXPRESS";
             MagParameters.Instance.Database = "FIRMA";
             MagParameters.Instance.DatabaseUsername = "sa";
             MagParameters.Instance.DatabasePassword = "haslo";
 
             var connection = new SqlConnectionStringBuilder(MagParameters.Instance.SqlConnectionString);
 
-            Assert.Equal(@"KOMPUTER\INSERTGT", connection.DataSource);
+            Assert.Equal(@"KOMPUTER\SQLEXPRESS", connection.DataSource);
             Assert.Equal("FIRMA", connection.InitialCatalog);
             Assert.Equal("sa", connection.UserID);
             Assert.False(connection.IntegratedSecurity);

@@ -1,6 +1,8 @@
 // Stand-in for the MvvmValidation package, which is not served here. It holds only the members
 // that this product calls, written from those callers: rules keyed by the property name of their
-// target expression, required rules, child validatables and the results the views read.
+// target expression, required rules, child validatables and the results the views read. AddRule
+// and RuleResult serve GarnovoCommon's rules that a required rule can't express (an amount needed
+// only while its option is on, a size above zero).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -56,14 +58,12 @@ namespace MvvmValidation
 
     public class ValidationResultChangedEventArgs : EventArgs
     {
-        public ValidationResultChangedEventArgs(object target, ValidationResult newResult)
+        public ValidationResultChangedEventArgs(object target)
         {
             Target = target;
-            NewResult = newResult;
         }
 
         public object Target { get; private set; }
-        public ValidationResult NewResult { get; private set; }
     }
 
     public class ValidationHelper
@@ -181,7 +181,7 @@ namespace MvvmValidation
             var handler = ResultChanged;
             if (handler != null)
             {
-                handler(this, new ValidationResultChangedEventArgs(rule.Target, GetResult(rule.Target)));
+                handler(this, new ValidationResultChangedEventArgs(rule.Target));
             }
         }
 

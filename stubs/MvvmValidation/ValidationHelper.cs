@@ -130,7 +130,8 @@ namespace MvvmValidation
 
         public ValidationResult Validate(Expression<Func<object>> target)
         {
-            return Run(_rules.Where(rule => rule.Target == GetTargetName(target)).ToList());
+            string targetName = GetTargetName(target);
+            return Run(_rules.Where(rule => rule.Target == targetName).ToList());
         }
 
         public ValidationResult ValidateAll()

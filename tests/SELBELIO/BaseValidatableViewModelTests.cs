@@ -14,7 +14,7 @@ namespace Tests.SELBELIO
         }
 
         [Fact]
-        public async Task AFailedRequiredRuleShowsThroughTheIndexerAndRaisesItsProperty()
+        public async Task AFailedRequiredRuleShowsThroughTheIndexerAndRaisesItsPropertyAndTheIndexer()
         {
             var form = new Form { Name = " " };
             var raised = new List<string>();
@@ -26,6 +26,7 @@ namespace Tests.SELBELIO
             Assert.Equal("Podaj nazwę!", form["Name"]);
             Assert.Equal("Podaj nazwę!", form.Error);
             Assert.Contains("Name", raised);
+            Assert.Contains("Item[]", raised);
 
             form.Name = "Jan";
             Assert.True((await form.Validate()).IsValid);

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Threading.Tasks;
+using System.Windows.Data;
 using GalaSoft.MvvmLight;
 using MvvmValidation;
 
@@ -31,14 +32,15 @@ namespace SELBELIO.MVVM
 
         private void HookUpValidationNotification()
         {
-            // When a rule result changes, raising PropertyChanged for its target makes WPF query
-            // this[columnName] again. Targets that are not property-name strings are ignored.
+            // When a rule result changes, raising PropertyChanged for its target and for the indexer
+            // makes WPF query this[columnName] again. Targets that are not property-name strings are ignored.
             Validator.ResultChanged += (sender, args) =>
             {
                 string columnName = args.Target as string;
                 if (!string.IsNullOrEmpty(columnName))
                 {
                     this.RaisePropertyChanged(columnName);
+                    this.RaisePropertyChanged(Binding.IndexerName);
                 }
             };
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Garnovo.ViewModel;
 using GarnovoCommon.Model;
 using GarnovoCommon.ViewModel;
 using Tests.Helpers;
@@ -36,6 +37,27 @@ namespace Tests.GarnovoCommon
             Assert.Equal("31-100", provider.Address.ZipCode);
             Assert.Equal("PL", provider.Address.Country);
             Assert.Equal("500600700", provider.Address.Contacts[0].PhoneNumber);
+        }
+
+        [Fact]
+        public void AContactChosenFromTheListBringsItsOwnDataAndTheSwitchKeepsBothContacts()
+        {
+            var first = new ContactPerson { Name = "Jan Kowalski", PhoneNumber = "600700800", Email = "jan@firma.pl" };
+            var second = new ContactPerson { Name = "Anna Nowak", PhoneNumber = "12 300 40 50", Email = "anna@firma.pl" };
+            var recipient = new AddressViewModel(new AddressProvider { Address = new Address { Contacts = new List<ContactPerson> { first, second } } });
+            var sender = new AddressViewModel(new AddressProvider { Address = new Address() });
+            sender.ContactName = "Nadawca";
+
+            recipient.SelectedContact = second;
+            Assert.Equal("Anna Nowak", recipient.ContactName);
+            Assert.Equal("12 300 40 50", recipient.ContactPhoneNumber);
+            Assert.Equal("anna@firma.pl", recipient.ContactEmail);
+
+            RecipientSenderSwitcher.SwitchRecipientWithSender(sender, recipient);
+            Assert.Equal("Nadawca", recipient.ContactName);
+            Assert.Equal("Anna Nowak", sender.ContactName);
+            Assert.Equal("12 300 40 50", sender.ContactPhoneNumber);
+            Assert.Equal("Jan Kowalski", first.Name);
         }
 
         [Fact]

@@ -24,6 +24,7 @@ namespace Garnovo.ViewModel
             // Contacts is swapped by reference, so each side ends up holding the other's
             // collection rather than a copy of it.
             senderData.Contacts = recipientViewModel.Contacts;
+            senderData.SelectedContact = recipientViewModel.SelectedContact;
             senderData.ContactName = recipientViewModel.ContactName;
             senderData.ContactPhoneNumber = recipientViewModel.ContactPhoneNumber;
             senderData.ContactEmail = recipientViewModel.ContactEmail;
@@ -38,6 +39,7 @@ namespace Garnovo.ViewModel
             recipientViewModel.City = senderViewModel.City;
             recipientViewModel.SelectedCountry = senderViewModel.SelectedCountry;
             recipientViewModel.Contacts = senderViewModel.Contacts;
+            recipientViewModel.SelectedContact = senderViewModel.SelectedContact;
             recipientViewModel.ContactName = senderViewModel.ContactName;
             recipientViewModel.ContactEmail = senderViewModel.ContactEmail;
             recipientViewModel.ContactPhoneNumber = senderViewModel.ContactPhoneNumber;
@@ -50,6 +52,7 @@ namespace Garnovo.ViewModel
             senderViewModel.City = senderData.City;
             senderViewModel.SelectedCountry = senderData.SelectedCountry;
             senderViewModel.Contacts = senderData.Contacts;
+            senderViewModel.SelectedContact = senderData.SelectedContact;
             senderViewModel.ContactName = senderData.ContactName;
             senderViewModel.ContactPhoneNumber = senderData.ContactPhoneNumber;
             senderViewModel.ContactEmail = senderData.ContactEmail;

@@ -16,6 +16,7 @@ namespace Garnovo.ViewModel
         public string City { get; set; }
         public KeyValuePair<string, string> SelectedCountry { get; set; }
         public List<ContactPerson> Contacts { get; set; }
+        public ContactPerson SelectedContact { get; set; }
         public string ContactName { get; set; }
         public string ContactPhoneNumber { get; set; }
         public string ContactEmail { get; set; }

@@ -8,13 +8,14 @@ namespace GarnovoCommon.ViewModel
 {
     /// <summary>
     /// Adres nadawcy albo odbiorcy. Every property reads and writes its provider's Address, and
-    /// the contact fields its first contact, so an edit or a switch reaches the provider.
+    /// the contact fields the selected contact, so an edit or a switch reaches the provider.
     /// </summary>
     public class AddressViewModel : BaseValidatableViewModel
     {
         #region Fields
 
         private readonly IAddressProvider _addressProvider;
+        private ContactPerson _selectedContact;
 
         #endregion
 
@@ -51,7 +52,7 @@ namespace GarnovoCommon.ViewModel
         }
 
         /// <summary>
-        /// The first contact, added empty when there is none.
+        /// The selected contact, else the first one, added empty when there is none.
         /// </summary>
         private ContactPerson Contact
         {
@@ -61,7 +62,7 @@ namespace GarnovoCommon.ViewModel
                 {
                     Address.Contacts.Add(new ContactPerson());
                 }
-                return Address.Contacts[0];
+                return _selectedContact ?? Address.Contacts[0];
             }
         }
 
@@ -158,6 +159,28 @@ namespace GarnovoCommon.ViewModel
             {
                 Address.Contacts = value;
                 RaisePropertyChanged("Contacts");
+            }
+        }
+
+        /// <summary>
+        /// The contact chosen from the list brings its own name, phone and e-mail. The list's cleared
+        /// selection (null) keeps the contact.
+        /// </summary>
+        public ContactPerson SelectedContact
+        {
+            get { return Contact; }
+            set
+            {
+                if (value == null)
+                {
+                    return;
+                }
+                _selectedContact = value;
+                RaisePropertyChanged("SelectedContact");
+                RaisePropertyChanged("ContactName");
+                RaisePropertyChanged("ContactEmail");
+                RaisePropertyChanged("ContactPhoneNumber");
+                Validator.Validate(() => ContactPhoneNumber);
             }
         }
 

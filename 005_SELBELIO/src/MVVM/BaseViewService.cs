@@ -46,6 +46,10 @@ namespace SELBELIO.MVVM
         {
             bool result = default(bool);
 
+            // Clears any wait cursor so the user can work with the dialog. The cursor belongs to
+            // the calling thread, so it is cleared here, before the dialog thread starts.
+            SetCursor(CursorType.Default);
+
             // Procedura komenda wywietlenia okna z poziomu watku pobocznego, nie umożliwia  wywołania komendy width
             //MessageViewModel: cannot use an object created in a different thread 
             //(checked in the Validator method -> activeVal.Type.CheckAccess())
@@ -65,9 +69,6 @@ namespace SELBELIO.MVVM
         {
             try
             {
-                // Clears any wait cursor so the user can work with the dialog.
-                SetCursor(CursorType.Default);
-
                 MessageView messageView = new MessageView();
                 MessageViewModel messageViewModel = new MessageViewModel(type, caption, message, messageView);
                 messageView.DataContext = messageViewModel;

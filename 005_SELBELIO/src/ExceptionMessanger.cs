@@ -73,10 +73,10 @@ namespace SELBELIO
             // exists.
             Directory.CreateDirectory(ExceptionsDirectory);
             // The name has one-second resolution. Two saves in the same second get the same path,
-            // and WriteAllText overwrites the earlier file.
+            // so the later one is appended to the earlier file.
             string currentTime = DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss");
             string path = ExceptionsDirectory + "Exception " + currentTime + ".txt";
-            File.WriteAllText(path, content, Encoding.UTF8);
+            File.AppendAllText(path, content + Environment.NewLine, Encoding.UTF8);
         }
 
         /// <summary>

@@ -47,6 +47,19 @@ namespace SELBELIO
             }
         }
 
+        /// <summary>
+        /// Clear raises a Reset that carries no old items, so the items are detached here, before
+        /// they leave.
+        /// </summary>
+        protected override void ClearItems()
+        {
+            foreach (var item in Items)
+            {
+                item.PropertyChanged -= ItemPropertyChanged;
+            }
+            base.ClearItems();
+        }
+
         void ItemPropertyChanged(object sender, PropertyChangedEventArgs args)
         {
             // Reset makes bound views re-read the whole list, so an edit inside one item refreshes

@@ -25,6 +25,10 @@ namespace Tests.SELBELIO
             item.Name = "a";
             collection.Remove(item);
             item.Name = "b";
+            var cleared = new Item();
+            collection.Add(cleared);
+            collection.Clear();
+            cleared.Name = "c";
 
             Assert.Equal(new object[] { item }, changed);
         }

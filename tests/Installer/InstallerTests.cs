@@ -92,7 +92,7 @@ namespace Tests.Installer
         [Fact]
         public void DatabaseManagerFindsTheStoredFolderOfTheFirstOperation()
         {
-            UseDatabase(@"C:\Inne\Inny.exe", @"C:\Programy\Garnovo\Garnovo.exe");
+            UseDatabase(@"C:\Inne\MojeGarnovo.exe", @"C:\Programy\Garnovo\Garnovo.exe");
             Assert.Equal(@"C:\Programy\Garnovo", new DatabaseManager().ReturnPathIfExist());
 
             UseDatabase(@"C:\Inne\Inny.exe");
@@ -102,11 +102,11 @@ namespace Tests.Installer
         [Fact]
         public void DatabaseManagerRemovesThisModulesOperationsOnly()
         {
-            var context = UseDatabase(@"C:\G\Garnovo.exe", @"D:\G\Garnovo.exe", @"C:\G\GarnovoConfiguration.exe", @"C:\Inne\Inny.exe");
+            var context = UseDatabase(@"C:\G\Garnovo.exe", @"D:\G\Garnovo.exe", @"C:\G\GarnovoConfiguration.exe", @"C:\Inne\MojeGarnovo.exe");
 
             new DatabaseManager().RemoveExistingOperations();
 
-            Assert.Equal(new[] { @"C:\Inne\Inny.exe" }, context.MAG_OPERACJE_DODATKOWE.Select(o => o.SCIEZKA));
+            Assert.Equal(new[] { @"C:\Inne\MojeGarnovo.exe" }, context.MAG_OPERACJE_DODATKOWE.Select(o => o.SCIEZKA));
             Assert.Equal(2, context.SaveCount);
         }
 

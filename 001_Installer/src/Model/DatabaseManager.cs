@@ -33,9 +33,9 @@ namespace Installer.Model
             // First() throws when the configuration lists no SqlOperation. Only the first
             // operation file is used to find the path.
             string operationFile = _configurationParameters.SqlOperations.First().OperationFileName;
-            // Contains becomes a LIKE search, so any operation whose path includes the file name
-            // matches, whatever the folder.
-            string path = _context.MAG_OPERACJE_DODATKOWE.Where(operation => operation.SCIEZKA.Contains(operationFile))
+            // EndsWith becomes a LIKE search, so any operation whose path ends with a backslash and
+            // the file name matches, whatever the folder.
+            string path = _context.MAG_OPERACJE_DODATKOWE.Where(operation => operation.SCIEZKA.EndsWith("\\" + operationFile))
                 .Select(operation => operation.SCIEZKA).FirstOrDefault();
             if (!String.IsNullOrEmpty(path))
             {
@@ -63,7 +63,7 @@ namespace Installer.Model
         {
             foreach (var sqlOperationParameter in _configurationParameters.SqlOperations)
             {
-                var operations = _context.MAG_OPERACJE_DODATKOWE.Where(operation => operation.SCIEZKA.Contains(sqlOperationParameter.OperationFileName));
+                var operations = _context.MAG_OPERACJE_DODATKOWE.Where(operation => operation.SCIEZKA.EndsWith("\\" + sqlOperationParameter.OperationFileName));
                 foreach (var operation in operations)
                 {
                     _context.MAG_OPERACJE_DODATKOWE.Remove(operation);

@@ -8,6 +8,7 @@ namespace Installer.Model
     internal sealed class MagParameters : MagCommand
     {
         private static MagParameters _magParameters;
+        private static readonly object _instanceLock = new object();
 
 
         /// <summary>
@@ -19,8 +20,7 @@ namespace Installer.Model
             // connection settings for the program's database.
             get
             {
-                object o = new object();
-                lock (o)
+                lock (_instanceLock)
                 {
                     return _magParameters ?? (_magParameters = new MagParameters());
                 }

@@ -227,6 +227,14 @@ namespace Installer.ViewModel
                 args.PropertyName == _passwordPropertyName)
             {
                 UpdateDatabasesList();
+                // The manager and the stored path belong to the previous connection, so a database
+                // name that stays is selected again on the new one.
+                _databaseManager = null;
+                _databaseInstallPath = string.Empty;
+                if (!String.IsNullOrEmpty(SelectedDatabase))
+                {
+                    RaisePropertyChanged(_selectedDatabasePropertyName);
+                }
             }
             if (args.PropertyName == _selectedDatabasePropertyName)
             {

@@ -41,9 +41,15 @@ namespace Garnovo
         {
             base.OnStartupNextInstance(eventArgs);
 
+            // A launch without the host's two arguments only brings the running window forward.
+            if (eventArgs.CommandLine.Count < 2)
+            {
+                Factory.ViewService.ShowMainView();
+                return;
+            }
+
             string[] args = new string[3];
             args[0] = "";
-            // The second launch must pass at least two arguments, or this indexing throws.
             args[1] = eventArgs.CommandLine[0];
             args[2] = eventArgs.CommandLine[1];
             MagParameters.SetNewCommandLine(args);

@@ -25,6 +25,7 @@ namespace Tests.Garnovo
             context.UZYTKOWNIK.Add(new UZYTKOWNIK { ID_UZYTKOWNIKA = 3, IDENTYFIKATOR = "ADMIN" });
             context.KONTRAHENT.Add(new KONTRAHENT { ID_KONTRAHENTA = 20, NAZWA = "Kowalski", NAZWA_PELNA = "Jan Kowalski Sp. j.", SYM_KRAJU = "PL", KOD_POCZTOWY = "31-100", MIEJSCOWOSC = "Kraków", ULICA_LOKAL = "ul. Długa 12 m 5" });
             context.KONTRAHENT.Add(new KONTRAHENT { ID_KONTRAHENTA = 21, NAZWA = "Bez kontaktów", NAZWA_PELNA = "Bez kontaktów", SYM_KRAJU = "DE", ULICA_LOKAL = "Hauptstrasse 7" });
+            context.KONTRAHENT.Add(new KONTRAHENT { ID_KONTRAHENTA = 22, NAZWA = "Bez ulicy", NAZWA_PELNA = "Bez ulicy", SYM_KRAJU = "PL", MIEJSCOWOSC = "Kraków" });
             context.KONTAKT.Add(new KONTAKT { ID_KONTAKTU = 1, ID_KONTRAHENTA = 20, IMIE = "Anna", NAZWISKO = "Nowak", TEL = "12 300 40 50", DOMYSLNY = 0 });
             context.KONTAKT.Add(new KONTAKT { ID_KONTAKTU = 2, ID_KONTRAHENTA = 20, IMIE = "Jan", NAZWISKO = "Kowalski", TEL = "12 300 40 51", TEL_KOM = "600700800", E_MAIL = "jan@kowalski.pl", DOMYSLNY = 1 });
             context.DOKUMENT_MAGAZYNOWY.Add(new DOKUMENT_MAGAZYNOWY { ID_DOK_MAGAZYNOWEGO = 7, ID_KONTRAHENTA = 20, NUMER = "WZ 7/2026" });
@@ -92,6 +93,17 @@ namespace Tests.Garnovo
             Assert.Equal("7", address.HouseNumber);
             var contact = Assert.Single(address.Contacts);
             Assert.Equal("", contact.Name);
+        }
+
+        [Fact]
+        public void AContractorWithoutAStreetStillGivesItsAddress()
+        {
+            StartedFor(22, "120");
+            var address = new RecipientDataProvider(CreateContext()).Address;
+
+            Assert.Equal("Bez ulicy", address.Name);
+            Assert.Equal("Kraków", address.City);
+            Assert.Equal("", address.HouseNumber);
         }
 
         [Fact]

@@ -39,8 +39,9 @@ namespace Garnovo.Model
         {
             try
             {
-                // Kills every running process with this name; the first failure ends the loop.
-                foreach (var process in Process.GetProcessesByName("GarnovoOrdersManager"))
+                // Kills every running process of this module, named without ".exe"; the first
+                // failure ends the loop.
+                foreach (var process in Process.GetProcessesByName(Path.GetFileNameWithoutExtension(fileName)))
                 {
                     process.Kill();
                 }

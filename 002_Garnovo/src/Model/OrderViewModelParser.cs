@@ -133,7 +133,8 @@ namespace Garnovo.Model
                 }
 
                 garnovoOrderInfo.Comments = orderVm.Comments;
-                garnovoOrderInfo.Content = orderVm.Content;
+                // The same content as the one sent, see ParseToXml.
+                garnovoOrderInfo.Content = orderVm.SelectedParcelContent != "Inne" ? orderVm.SelectedParcelContent : orderVm.Content;
                 garnovoOrderInfo.DeclaredValue = orderVm.DeliveryOptionsViewModel.IsDeclaredValue ? orderVm.DeliveryOptionsViewModel.DeclaredValueAmount.ToString() : string.Empty;
                 // Width, height, length, e.g. 30, 20, 10 gives "30x20x10 cm".
                 garnovoOrderInfo.Dimensions = orderVm.ParcelsViewModel.ParcelWidth + "x" + orderVm.ParcelsViewModel.ParcelHeight + "x" + orderVm.ParcelsViewModel.ParcelLenght + " cm";
@@ -162,6 +163,7 @@ namespace Garnovo.Model
                 }
                 else
                 {
+                    garnovoOrderInfo.SelectedAdditionalService = string.Empty;
                     foreach (var addon in orderVm.Addons)
                     {
                         if (addon.IsSelected)

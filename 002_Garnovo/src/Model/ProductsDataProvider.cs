@@ -64,7 +64,7 @@ namespace Garnovo.Model
             {
                 // args.Result throws if the request failed or was cancelled. That is caught below
                 // and reported through the event rather than thrown.
-                string resultJson = UTF8Encoding.Default.GetString(args.Result);
+                string resultJson = Encoding.UTF8.GetString(args.Result);
                 JObject json = JObject.Parse(resultJson);
 
                 ThrowExceptionIfResponseHasErrors(json);

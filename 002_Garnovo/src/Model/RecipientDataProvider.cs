@@ -95,8 +95,7 @@ namespace Garnovo.Model
         /// <returns></returns>
         private List<string> ParseAdressToHouseNumber(string adress)
         {
-            // A null line makes Split throw. That exception reaches callers only as
-            // RecipientDataProviderException.
+            // A null line is read as an empty one, which gives an empty street and house number.
             try
             {
                 var parsedList = new List<string>();
@@ -104,10 +103,12 @@ namespace Garnovo.Model
                 var str = new Regex(" ", RegexOptions.RightToLeft);
                 // Splitting right to left and then reversing puts the last word first, so the
                 // house number is built from the end of the line backwards.
-                var list = str.Split(adress).ToList().AsEnumerable().Reverse().ToList();
+                var list = str.Split(adress ?? string.Empty).ToList().AsEnumerable().Reverse().ToList();
                 // The last word is always taken as part of the house number, whatever it holds.
                 string houseNumber = list.First();
-                int dep = 0;
+                // When no word stops the scan, every word is in the house number and the street
+                // stays empty.
+                int dep = list.Count;
                 str = new Regex(@"[0-9]");
                 // Index 0 is already in houseNumber, so only later words are tested. Any word with
                 // a digit or shorter than three characters is prepended to the house number. The

@@ -63,7 +63,7 @@ namespace Garnovo.Model
                     sendRequest = client.UploadValues(Resources.GarnovoShipmentService, "POST", requestParameters);
                 }
 
-                return Encoding.Default.GetString(sendRequest);
+                return Encoding.UTF8.GetString(sendRequest);
             }
         }
 

@@ -282,6 +282,7 @@ namespace Garnovo.ViewModel
             }
             catch (Exception exception)
             {
+                OrderViewModel = null;
                 HandleExceptionMessage(exception);
             }
         }
@@ -325,6 +326,7 @@ namespace Garnovo.ViewModel
             }
             catch (Exception exception)
             {
+                OrderViewModel = null;
                 HandleExceptionMessage(exception);
             }
         }

@@ -156,8 +156,9 @@ namespace Garnovo.ViewModel
 
             if (!string.IsNullOrEmpty(Settings.Default.SelectedParcel))
             {
-                // First() throws if the saved parcel type no longer exists in Parcels.
-                ParcelsViewModel.SelectedParcel = ParcelsViewModel.Parcels.First(p => p.Type == Settings.Default.SelectedParcel);
+                // A saved parcel type that no longer exists in Parcels keeps the parcel already
+                // selected.
+                ParcelsViewModel.SelectedParcel = ParcelsViewModel.Parcels.FirstOrDefault(p => p.Type == Settings.Default.SelectedParcel) ?? ParcelsViewModel.SelectedParcel;
             }
         }
 
@@ -438,6 +439,7 @@ namespace Garnovo.ViewModel
             }
             catch (System.Exception ex)
             {
+                IsProductLoading = false;
                 ProductsStatus = "Wystąpił błąd!";
                 HandleExceptionMessage(ex);
             }
@@ -547,6 +549,13 @@ namespace Garnovo.ViewModel
             {
                 HandleExceptionMessage(args.DataProviderException);
                 AddonsStatus = "Wystąpił błąd!";
+                return;
+            }
+
+            // The product was cleared while the addons were downloading, so they belong to no
+            // offer.
+            if (SelectedProduct == null)
+            {
                 return;
             }
 
@@ -841,9 +850,12 @@ namespace Garnovo.ViewModel
                                                   };
             _oldSelectedAddonsSymbols.Clear();
             // The selected addons are recorded by Symbol rather than by reference, because
-            // CancelEdit matches them against whatever Addons holds at that point. This throws if
-            // Addons is null, which is the case before any product has been chosen.
-            _oldSelectedAddonsSymbols.AddRange(Addons.Where(addon => addon.IsSelected).Select(addon => addon.Symbol));
+            // CancelEdit matches them against whatever Addons holds at that point. Addons is null
+            // until the addons of a chosen product have arrived.
+            if (Addons != null)
+            {
+                _oldSelectedAddonsSymbols.AddRange(Addons.Where(addon => addon.IsSelected).Select(addon => addon.Symbol));
+            }
         }
 
         private Dictionary<string, object> SaveObjectPropertiesValues(object obj)
@@ -879,9 +891,12 @@ namespace Garnovo.ViewModel
             // Addon selection is restored by symbol after the flag is cleared, so the handlers run
             // again here and the one-per-category and COD-needs-insurance rules are applied to the
             // restored selection.
-            foreach (AddonData addon in Addons)
+            if (Addons != null)
             {
-                addon.IsSelected = _oldSelectedAddonsSymbols.Any(symbol => addon.Symbol == symbol);
+                foreach (AddonData addon in Addons)
+                {
+                    addon.IsSelected = _oldSelectedAddonsSymbols.Any(symbol => addon.Symbol == symbol);
+                }
             }
         }
 

@@ -28,7 +28,7 @@ namespace Garnovo.ViewModel
     {
         #region Private Fields
 
-        private const string _sendDatePropertyName = "SentDate";
+        private const string _sentDatePropertyName = "SentDate";
         private const string _commentsPropertyName = "Comments";
         private const string _parcelContentsPropertyName = "ParcelContents";
         private const string _selectedParcelContentPropertyName = "SelectedParcelContent";
@@ -64,7 +64,7 @@ namespace Garnovo.ViewModel
         private string _selectedParcelContent;
         private bool _isOtherContent;
 
-        private System.DateTime _sendDate = System.DateTime.Now;
+        private System.DateTime _sentDate = System.DateTime.Now;
         private string _comments = string.Empty;
 
         private string _content = string.Empty;
@@ -355,15 +355,15 @@ namespace Garnovo.ViewModel
         {
             get
             {
-                return _sendDate;
+                return _sentDate;
             }
 
             set
             {
                 // Dates in the past are moved forward to the current time, so SentDate is never
                 // earlier than the moment it was set.
-                _sendDate = value < System.DateTime.Now ? System.DateTime.Now : value;
-                RaisePropertyChanged(_sendDatePropertyName);
+                _sentDate = value < System.DateTime.Now ? System.DateTime.Now : value;
+                RaisePropertyChanged(_sentDatePropertyName);
             }
         }
 
@@ -908,7 +908,7 @@ namespace Garnovo.ViewModel
             // COD/insurance rules.
             _suspendPropertyChanged = true;
 
-            IEnumerable<PropertyInfo> properties = GetProperties(propertiesValues.PropertiesOwnerType);
+            IEnumerable<PropertyInfo> properties = GetProperties(propertiesValues.PropertiesOwner);
 
             foreach (PropertyInfo property in properties)
             {
@@ -916,7 +916,7 @@ namespace Garnovo.ViewModel
                 // The key lookup throws if the owner has gained a public settable property since
                 // BeginEdit took its snapshot, because the dictionary holds only the names
                 // captured then.
-                property.SetValue(propertiesValues.PropertiesOwnerType, propertyValue, null);
+                property.SetValue(propertiesValues.PropertiesOwner, propertyValue, null);
             }
 
             _suspendPropertyChanged = false;
@@ -942,13 +942,13 @@ namespace Garnovo.ViewModel
 
         private class PropertiesContainer
         {
-            public object PropertiesOwnerType { get; private set; }
+            public object PropertiesOwner { get; private set; }
 
             public Dictionary<string, object> PropertiesValues { get; private set; }
 
-            public PropertiesContainer(object propertiesOwnerType, Dictionary<string, object> propertiesValues)
+            public PropertiesContainer(object propertiesOwner, Dictionary<string, object> propertiesValues)
             {
-                PropertiesOwnerType = propertiesOwnerType;
+                PropertiesOwner = propertiesOwner;
                 PropertiesValues = propertiesValues;
             }
         }

@@ -9,10 +9,9 @@ namespace SELBELIO.MessageDialog
 
         private IMessageView _messageView;
         /// <summary>
-        /// Each constant must match its property's name, since bindings refresh by this string. The
-        /// content constant is "Message", not "Content".
+        /// Each constant must match its property's name, since bindings refresh by this string.
         /// </summary>
-        public const string ContentPropertyName = "Message";
+        public const string MessagePropertyName = "Message";
         public const string CaptionPropertyName = "Caption";
         public const string ImageSourcePropertyName = "ImageSource";
         public const string IsCancelOptionPropertyName = "IsCancelOption";
@@ -25,7 +24,7 @@ namespace SELBELIO.MessageDialog
             set
             {
                 _message = value;
-                RaisePropertyChanged(ContentPropertyName);
+                RaisePropertyChanged(MessagePropertyName);
             }
         }
 
@@ -76,11 +75,11 @@ namespace SELBELIO.MessageDialog
             }
         }
 
-        public MessageViewModel(DialogType type, string caption, string content, IMessageView messageView)
+        public MessageViewModel(DialogType type, string caption, string message, IMessageView messageView)
         {
             _messageView = messageView;
             Caption = caption;
-            Message = content;
+            Message = message;
             // Sets caption and message first, then the icon and buttons chosen by type.
             SetDialogLayout(type);
         }

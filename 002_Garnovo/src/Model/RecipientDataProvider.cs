@@ -100,16 +100,16 @@ namespace Garnovo.Model
             {
                 var parsedList = new List<string>();
                 var adressPart = string.Empty;
-                var str = new Regex(" ", RegexOptions.RightToLeft);
+                var regex = new Regex(" ", RegexOptions.RightToLeft);
                 // Splitting right to left and then reversing puts the last word first, so the
                 // house number is built from the end of the line backwards.
-                var list = str.Split(adress ?? string.Empty).ToList().AsEnumerable().Reverse().ToList();
+                var list = regex.Split(adress ?? string.Empty).Reverse().ToList();
                 // The last word is always taken as part of the house number, whatever it holds.
                 string houseNumber = list.First();
                 // When no word stops the scan, every word is in the house number and the street
                 // stays empty.
-                int dep = list.Count;
-                str = new Regex(@"[0-9]");
+                int streetStartIndex = list.Count;
+                regex = new Regex(@"[0-9]");
                 // Index 0 is already in houseNumber, so only later words are tested. Any word with
                 // a digit or shorter than three characters is prepended to the house number. The
                 // first word failing both tests marks where the street begins.
@@ -117,13 +117,13 @@ namespace Garnovo.Model
                 {
                     if (i > 0)
                     {
-                        if (str.IsMatch(list.ElementAt(i)) || list.ElementAt(i).Length < 3)
+                        if (regex.IsMatch(list.ElementAt(i)) || list.ElementAt(i).Length < 3)
                         {
                             houseNumber = houseNumber.Insert(0, list.ElementAt(i) + " ");
                         }
                         else
                         {
-                            dep = i;
+                            streetStartIndex = i;
                             break;
                         }
                     }
@@ -132,9 +132,9 @@ namespace Garnovo.Model
                 // The street starts at the word that ended the scan, so that word goes to the
                 // street, not the house number. Example: "ul. Długa 12 m 5" reversed is [5, m, 12,
                 // Długa, ul.]. "m" is short and "12" has a digit, so the house number is "12 m 5".
-                // "Długa" stops the scan with dep = 3, and the street becomes "ul. Długa " with a
-                // trailing space.
-                for (int i = dep; i < list.Count(); i++)
+                // "Długa" stops the scan with streetStartIndex = 3, and the street becomes
+                // "ul. Długa " with a trailing space.
+                for (int i = streetStartIndex; i < list.Count(); i++)
                 {
                     adressPart = adressPart.Insert(0, list.ElementAt(i) + " ");
                 }
@@ -219,24 +219,23 @@ namespace Garnovo.Model
         {
             try
             {
-                var fromSql = (from item in _context.KONTAKT
-                               join contractor in _context.KONTRAHENT
-                                   on item.ID_KONTRAHENTA equals contractor.ID_KONTRAHENTA
-                               where contractor.ID_KONTRAHENTA == contractorId
-                               select item)
-                            .OrderByDescending(x => x.DOMYSLNY)
-                            .Select(item => item);
-                foreach (KONTAKT contact in fromSql)
+                var contacts = (from item in _context.KONTAKT
+                                join contractor in _context.KONTRAHENT
+                                    on item.ID_KONTRAHENTA equals contractor.ID_KONTRAHENTA
+                                where contractor.ID_KONTRAHENTA == contractorId
+                                select item)
+                            .OrderByDescending(x => x.DOMYSLNY);
+                foreach (KONTAKT contact in contacts)
                 {
                     // używam konstruktora bezparametrowego, żeby ustawić 
                     // domyślne wartości poszczególnych pól
-                    ContactPerson cp = new ContactPerson
+                    ContactPerson contactPerson = new ContactPerson
                     {
                         Email = contact.E_MAIL,
                         Name = contact.IMIE + " " + contact.NAZWISKO,
                         PhoneNumber = String.IsNullOrEmpty(contact.TEL_KOM) ? contact.TEL : contact.TEL_KOM
                     };
-                    Address.Contacts.Add(cp);
+                    Address.Contacts.Add(contactPerson);
                 }
                 // konieczne porównywanie po liczbie, gdyż po zmianie pól rozporządzenia 
                 // przy pustych kontaktach zwracany jest jeden kontakt ze wszystkimi nullami

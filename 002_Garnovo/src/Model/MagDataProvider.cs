@@ -18,12 +18,10 @@ namespace Garnovo.Model
         public string GetUserName()
         {
             // Null when no user row matches MagParameters.Instance.UserId.
-            string userName = _context.UZYTKOWNIK
-                                      .Where(user => user.ID_UZYTKOWNIKA == MagParameters.Instance.UserId)
-                                      .Select(user => user.IDENTYFIKATOR)
-                                      .FirstOrDefault();
-
-            return userName;
+            return _context.UZYTKOWNIK
+                           .Where(user => user.ID_UZYTKOWNIKA == MagParameters.Instance.UserId)
+                           .Select(user => user.IDENTYFIKATOR)
+                           .FirstOrDefault();
         }
 
         public string GetDocumentNumber()
@@ -34,27 +32,24 @@ namespace Garnovo.Model
             {
                 case MagDocumentType.Invoice:
                     {
-                        string documentNumber = _context.DOKUMENT_HANDLOWY
-                                                        .Where(document => document.ID_DOKUMENTU_HANDLOWEGO == MagParameters.Instance.ObjectId)
-                                                        .Select(document => document.NUMER)
-                                                        .FirstOrDefault();
-                        return documentNumber;
+                        return _context.DOKUMENT_HANDLOWY
+                                       .Where(document => document.ID_DOKUMENTU_HANDLOWEGO == MagParameters.Instance.ObjectId)
+                                       .Select(document => document.NUMER)
+                                       .FirstOrDefault();
                     }
                 case MagDocumentType.Order:
                     {
-                        string documentNumber = _context.ZAMOWIENIE
-                                                        .Where(document => document.ID_ZAMOWIENIA == MagParameters.Instance.ObjectId)
-                                                        .Select(document => document.NUMER)
-                                                        .FirstOrDefault();
-                        return documentNumber;
+                        return _context.ZAMOWIENIE
+                                       .Where(document => document.ID_ZAMOWIENIA == MagParameters.Instance.ObjectId)
+                                       .Select(document => document.NUMER)
+                                       .FirstOrDefault();
                     }
                 case MagDocumentType.WarehouseDocument:
                     {
-                        string documentNumber = _context.DOKUMENT_MAGAZYNOWY
-                                                        .Where(document => document.ID_DOK_MAGAZYNOWEGO == MagParameters.Instance.ObjectId)
-                                                        .Select(document => document.NUMER)
-                                                        .FirstOrDefault();
-                        return documentNumber;
+                        return _context.DOKUMENT_MAGAZYNOWY
+                                       .Where(document => document.ID_DOK_MAGAZYNOWEGO == MagParameters.Instance.ObjectId)
+                                       .Select(document => document.NUMER)
+                                       .FirstOrDefault();
                     }
                 // A contractor, or any other type, has no document number, so this fixed label is
                 // shown instead.
@@ -69,11 +64,10 @@ namespace Garnovo.Model
             // never null.
             if (MagParameters.Instance.DocumentType == MagDocumentType.Contractor)
             {
-                string contractorName = _context.KONTRAHENT
-                                                .Where(contractor => contractor.ID_KONTRAHENTA == MagParameters.Instance.ObjectId)
-                                                .Select(contractor => contractor.NAZWA)
-                                                .FirstOrDefault();
-                return contractorName;
+                return _context.KONTRAHENT
+                               .Where(contractor => contractor.ID_KONTRAHENTA == MagParameters.Instance.ObjectId)
+                               .Select(contractor => contractor.NAZWA)
+                               .FirstOrDefault();
             }
 
             return string.Empty;

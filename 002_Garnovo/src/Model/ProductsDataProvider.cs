@@ -72,7 +72,7 @@ namespace Garnovo.Model
                 // A response without a "products" key throws here and is reported as a pricing
                 // failure.
                 List<JToken> productTokens = json["products"].Children().ToList();
-                List<ProductData> products = productTokens.Select((JToken jsonProduct) => JsonConvert.DeserializeObject<ProductData>(jsonProduct.ToString())).ToList();
+                List<ProductData> products = productTokens.Select(jsonProduct => JsonConvert.DeserializeObject<ProductData>(jsonProduct.ToString())).ToList();
                 
                 var eventArgs = new ProductsDataProviderEventArgs(products, null);
                 RaiseProductsDownloadCompleted(eventArgs);

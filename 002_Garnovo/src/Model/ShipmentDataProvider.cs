@@ -14,8 +14,6 @@ namespace Garnovo.Model
     /// </summary>
     class ShipmentDataProvider
     {
-        private string _waybillNumber;
-
         /// <summary>
         /// Any failure, whether network, parse or service error, is rethrown as
         /// ShipmentDataProviderException with the cause kept inside.
@@ -25,9 +23,7 @@ namespace Garnovo.Model
             try
             {
                 string jsonResponse = GetJsonReponseFromShipmentService(data);
-                _waybillNumber = GetWaybillNumberFromJsonResponse(jsonResponse);
-
-                return _waybillNumber;
+                return GetWaybillNumberFromJsonResponse(jsonResponse);
             }
             catch (Exception exception)
             {

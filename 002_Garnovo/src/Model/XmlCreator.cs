@@ -48,16 +48,14 @@ namespace Garnovo.Model
         /// </summary>
         private List<XElement> GetAdditionalServices(Order order)
         {
-            var additionalServicesList = order.AddonsSymbol.Select(addons => new XElement("additional_service", addons)).ToList();
-
-            return additionalServicesList;
+            return order.AddonsSymbol.Select(addons => new XElement("additional_service", addons)).ToList();
         }
 
         private XElement CreateOrderElement()
         {
             // Null or empty values still produce the element, just without content. Sender and
             // receiver use the same child names.
-            var orderElement = new XElement("order",
+            return new XElement("order",
                                         new XElement("sent_date", _order.SentDate),
                                         new XElement("base_service", _order.ProductSymbol),
                                         new XElement("additional_services", GetAdditionalServices(_order)),
@@ -95,7 +93,6 @@ namespace Garnovo.Model
                                             new XElement("contact_person", _order.ReceiverContactPerson),
                                             new XElement("phone", _order.ReceiverPhone),
                                             new XElement("email", _order.ReceiverEmail)));
-            return orderElement;
         }
     }
 }

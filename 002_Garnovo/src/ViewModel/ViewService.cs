@@ -59,14 +59,12 @@ namespace Garnovo.ViewModel
 
         public void ShowMainView()
         {
-            Window mainWindow = Application.Current.MainWindow;
-            mainWindow.Show();
+            Application.Current.MainWindow.Show();
         }
 
         public void HideMainView()
         {
-            Window mainWindow = Application.Current.MainWindow;
-            mainWindow.Hide();
+            Application.Current.MainWindow.Hide();
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Garnovo.Model
         /// One Order per view model, in input order. Empty input still yields an empty Orders list
         /// with credentials set.
         /// </summary>
-        public static OrdersData ParseToXml(IEnumerable<OrderViewModel> viewModelsToParse, GarnovoConfig config)
+        public static OrdersData ParseToOrdersData(IEnumerable<OrderViewModel> viewModelsToParse, GarnovoConfig config)
         {
             var ordersToParse = new OrdersData();
             ordersToParse.Orders = new List<Order>();
@@ -133,7 +133,7 @@ namespace Garnovo.Model
                 }
 
                 garnovoOrderInfo.Comments = orderVm.Comments;
-                // The same content as the one sent, see ParseToXml.
+                // The same content as the one sent, see ParseToOrdersData.
                 garnovoOrderInfo.Content = orderVm.SelectedParcelContent != "Inne" ? orderVm.SelectedParcelContent : orderVm.Content;
                 garnovoOrderInfo.DeclaredValue = orderVm.DeliveryOptionsViewModel.IsDeclaredValue ? orderVm.DeliveryOptionsViewModel.DeclaredValueAmount.ToString() : string.Empty;
                 // Width, height, length, e.g. 30, 20, 10 gives "30x20x10 cm".

@@ -434,7 +434,7 @@ namespace Garnovo.ViewModel
 
                 // Orders[i] is matched back to _orderViewModelsCollection[i] and OrdersList[i], so
                 // the parser must keep the list order.
-                var ordersData = OrderViewModelParser.ParseToXml(_orderViewModelsCollection, _commonDataProvider.Config);
+                var ordersData = OrderViewModelParser.ParseToOrdersData(_orderViewModelsCollection, _commonDataProvider.Config);
                 var shipmentDataProvider = new ShipmentDataProvider();
                 var orderViewModelsToResendCollection = new List<OrderViewModel>();
 

@@ -77,10 +77,10 @@ namespace SELBELIO
         {
             // The local copy keeps an unsubscribe on another thread from nulling the handler
             // between the check and the call.
-            var eh = ItemChanged;
-            if (eh != null)
+            var handler = ItemChanged;
+            if (handler != null)
             {
-                eh(this, args);
+                handler(this, args);
             }
         }
     }

@@ -44,7 +44,7 @@ namespace SELBELIO.MVVM
         #region methods
         public bool ShowDialogMessage(DialogType type, string caption, string message)
         {
-            bool result = default(bool);
+            bool result = false;
 
             // Clears any wait cursor so the user can work with the dialog. The cursor belongs to
             // the calling thread, so it is cleared here, before the dialog thread starts.
@@ -54,12 +54,12 @@ namespace SELBELIO.MVVM
             //MessageViewModel: cannot use an object created in a different thread 
             //(checked in the Validator method -> activeVal.Type.CheckAccess())
             //to uniknięcia problemu tworzymy okno otwarcia nowego wątku
-            var t = new Thread(() => result = ExecuteShowDialog(type, caption, message));
+            var dialogThread = new Thread(() => result = ExecuteShowDialog(type, caption, message));
             // WPF windows need an STA thread. Join blocks the caller until the dialog closes, and
             // it makes the result written on the dialog thread visible here.
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            t.Join();
+            dialogThread.SetApartmentState(ApartmentState.STA);
+            dialogThread.Start();
+            dialogThread.Join();
 
 
             return result;

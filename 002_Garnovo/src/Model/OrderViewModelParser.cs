@@ -19,12 +19,10 @@ namespace Garnovo.Model
         {
             var ordersToParse = new OrdersData();
             ordersToParse.Orders = new List<Order>();
-            
-            Order order;
 
             foreach (var viewModel in viewModelsToParse)
             {
-                order = new Order();
+                var order = new Order();
                 // Always initialised so XmlCreator can select over it, even when no addon is
                 // picked.
                 order.AddonsSymbol = new List<string>();
@@ -114,10 +112,9 @@ namespace Garnovo.Model
 
             int index = 1;
 
-            GarnovoOrdersInfo garnovoOrderInfo;
             foreach (var orderVm in orderViewModelsToParse)
             {
-                garnovoOrderInfo = new GarnovoOrdersInfo();
+                var garnovoOrderInfo = new GarnovoOrdersInfo();
                 // OrderID is the 1-based position in the input, e.g. the third view model gets 3.
                 garnovoOrderInfo.OrderID = index;
 

@@ -54,8 +54,7 @@ namespace Installer
                 // the next access tries again.
                 if (_configurationParameters == null)
                 {
-                    ConfigurationReader configurationReader = new ConfigurationReader();
-                    _configurationParameters = configurationReader.ConfigurationParameters;
+                    _configurationParameters = new ConfigurationReader().ConfigurationParameters;
                     return _configurationParameters;
                 }
                 else

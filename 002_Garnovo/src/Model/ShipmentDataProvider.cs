@@ -1,5 +1,5 @@
 using Garnovo.Model.Exceptions;
-using GarnovoCommon.Model.Exceptions;
+using GarnovoCommon.Model;
 using GarnovoCommon.Properties;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -12,7 +12,7 @@ namespace Garnovo.Model
     /// <summary>
     /// Posts one request to the shipment service and reads the waybill number from its JSON reply.
     /// </summary>
-    class ShipmentDataProvider
+    class ShipmentDataProvider : GarnovoDataProvider
     {
         /// <summary>
         /// Any failure, whether network, parse or service error, is rethrown as
@@ -82,17 +82,6 @@ namespace Garnovo.Model
             // On success the number is expected under params.nrgk; if it is absent the error is
             // wrapped by the caller.
             return jsonObject["params"]["nrgk"].ToString();
-        }
-
-        private void ThrowExceptionIfResponseHasErrors(JObject jsonObject)
-        {
-            // status must be a boolean; false raises GarnovoServiceError with the service's error
-            // text.
-            if (!((bool)jsonObject["status"]))
-            {
-                var jsonObjectError = (string)jsonObject["error"];
-                throw new GarnovoServiceError(jsonObjectError);
-            }
         }
     }
 }
